@@ -159,12 +159,15 @@ namespace BelsaNor
                                                         if(((FolderIdGetSet)newTempList[j].Tag).Type == "Outlook")
                                                         {
                                                             treeView1.Nodes.Remove(newTempList[j]);
-                                                            // i drops by one for each node removed here, so the
-                                                            // loop index stays within the shrunken collection.
-                                                            // For example, with 4 roots and i = 4, removing two
-                                                            // Outlook roots leaves i = 2 before the loop's own
-                                                            // decrement.
-                                                            i = i - 1;
+                                                            // i drops by one for each root removed before the
+                                                            // one in hand, since only those shift the roots
+                                                            // still to visit. For example, with roots [a.pst,
+                                                            // Outlook, Outlook] and i = 3, removing both
+                                                            // Outlook roots leaves i = 2, so a.pst comes next.
+                                                            if (j < newTempList.IndexOf(rootNode))
+                                                            {
+                                                                i = i - 1;
+                                                            }
                                                         }
                                                     }
                                                 }
@@ -660,7 +663,11 @@ namespace BelsaNor
         }
         private void buttonSelectAll_Click(object sender, EventArgs e)
         {
-
+            // ImageIndex 1 means everything is checked, so a second click unchecks it all.
+            bool isCheck = buttonSelectAll.ImageIndex != 1;
+            this.CheckUncheckTreeNode(treeView1.Nodes, isCheck);
+            buttonSelectAll.ImageIndex = isCheck ? 1 : 0;
+            buttonRemoveAll.ImageIndex = isCheck ? 2 : 0;
         }
 
         private void dataGridView1_CellContentClick(object sender, DataGridViewCellEventArgs e)

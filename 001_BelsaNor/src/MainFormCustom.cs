@@ -15,6 +15,28 @@ namespace BelsaNor
 {
     public partial class MainFormCustom : Form
     {
+        // The head of every preview page. The two media blocks define the same classes. The only difference is
+        // pageHeader, which is hidden on screen and shown when printing.
+        private static readonly string m_PreviewHead = "<html><head><meta charset=\"utf-8\"><style type=\"text/css\">" +
+         "h4{text-align: left;}" +
+        "@media screen {" +
+        ".headerLineTitle" +
+            "{width:1.5in;display:inline-block;margin:0in;margin-bottom:.0001pt;font-size:11.0pt;font-family:\"Calibri\",\"sans - serif\";font-weight:bold;}" +
+        ".headerLineText" +
+            "{display:inline;margin:0in;margin-bottom:.0001pt;font-size:11.0pt;font-family:\"Calibri\",\"sans - serif\";font-weight:normal;}" +
+        ".pageHeader" +
+            "{font-size:14.0pt;font-family:\"Calibri\",\"sans - serif\";font-weight:bold;visibility:hidden;display:none;}" +
+        "}" +
+        "@media print{" +
+        ".headerLineTitle" +
+            "{width:1.5in;display:inline-block;margin:0in;margin-bottom:.0001pt;font-size:11.0pt;font-family:\"Calibri\",\"sans - serif\";font-weight:bold;}" +
+        ".headerLineText" +
+            "{display:inline;margin:0in;margin-bottom:.0001pt;font-size:11.0pt;font-family:\"Calibri\",\"sans - serif\";font-weight:normal;}" +
+        " .pageHeader " +
+            "{font-size:14.0pt;font-family:\"Calibri\",\"sans - serif\";font-weight:bold;visibility:visible;display:block; }"+
+        "}"+
+        "</style></head><body>";
+
         /// <summary>
         /// Builds a task preview in Preview.html from its subject, status, start and due dates,
         /// recurrence and HTML body. Nothing is written when Preview.html already exists, so the
@@ -31,27 +53,7 @@ namespace BelsaNor
                 if (File.Exists(strTempPreview) == false)
                 {
                     TextWriter tw = new StreamWriter(strTempPreview);
-                    // The two media blocks define the same classes. The only difference is
-                    // pageHeader, which is hidden on screen and shown when printing.
-                    string html = "<html><head><meta charset=\"utf-8\"><style type=\"text/css\">" +
-                     "h4{text-align: left;}" +
-                    "@media screen {" +
-                    ".headerLineTitle" +
-                        "{width:1.5in;display:inline-block;margin:0in;margin-bottom:.0001pt;font-size:11.0pt;font-family:\"Calibri\",\"sans - serif\";font-weight:bold;}" +
-                    ".headerLineText" +
-                        "{display:inline;margin:0in;margin-bottom:.0001pt;font-size:11.0pt;font-family:\"Calibri\",\"sans - serif\";font-weight:normal;}" +
-                    ".pageHeader" +
-                        "{font-size:14.0pt;font-family:\"Calibri\",\"sans - serif\";font-weight:bold;visibility:hidden;display:none;}" +
-                    "}" +
-                    "@media print{" +
-                    ".headerLineTitle" +
-                        "{width:1.5in;display:inline-block;margin:0in;margin-bottom:.0001pt;font-size:11.0pt;font-family:\"Calibri\",\"sans - serif\";font-weight:bold;}" +
-                    ".headerLineText" +
-                        "{display:inline;margin:0in;margin-bottom:.0001pt;font-size:11.0pt;font-family:\"Calibri\",\"sans - serif\";font-weight:normal;}" +
-                    " .pageHeader " +
-                        "{font-size:14.0pt;font-family:\"Calibri\",\"sans - serif\";font-weight:bold;visibility:visible;display:block; }"+
-                    "}"+
-                    "</style></head><body>";
+                    string html = m_PreviewHead;
                     tw.WriteLine(html);
 
                     if (task.Subject != null)
@@ -377,7 +379,7 @@ namespace BelsaNor
                             {
                                 if (message.MessageClass == "IPM.Task")
                                 {
-                                    previewTask(message);
+                                    previewTask_TestReverse(message);
                                 }
                                 else
                                 {
@@ -590,27 +592,9 @@ namespace BelsaNor
                             {
                                 if (pstFolderInfo.ContentCount > 0)
                                 {
-                                    var arrTemp = pstFolderInfo.GetSubFolders();
                                     var BoundaryCount = pstFolderInfo.ContentCount - pstFolderInfo.SubFolderCount;
-                                    int tempCount = pstFolderInfo.SubFolderCount + BoundaryCount, iCount = 0;
-                                    // The count shown in the label comes from a direct subfolder
-                                    // of the viewed folder that matches its ID or contains it. If
-                                    // none matches, the label reports 0.
-                                    for (int n = 0; n < arrTemp.Length; n++)
-                                    {
-                                        FolderInfo pstFolderInfoTemp = arrTemp[n];
-                                        if (pstFolderInfoTemp != null)
-                                        {
-                                            if (pstFolderInfoTemp.EntityIdStr == m_ViewFolder)
-                                            {
-                                                iCount = pstFolderInfoTemp.ContentCount;
-                                            }
-                                            else if (isSubFolderAvailable_re(pstFolderInfoTemp, m_ViewFolder))
-                                            {
-                                                iCount = pstFolderInfoTemp.ContentCount;
-                                            }
-                                        }
-                                    }
+                                    // The label shows the viewed folder's own item count.
+                                    int tempCount = pstFolderInfo.SubFolderCount + BoundaryCount, iCount = pstFolderInfo.ContentCount;
                                     // The paging arithmetic is the same as in the Outlook branch
                                     // above.
                                     if ((m_ViewInitial - 1000) < 1000)
@@ -754,6 +738,584 @@ namespace BelsaNor
                 // nothing to the log.
                 TopMostMessageBox.Show(es.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
+        }
+
+        public static EventArgs m_allbases;
+        public static TreeViewEventArgs m_Treebases;
+        public static string m_ChoosedProfile = "";
+        public static bool m_boolRemoving = false;
+        public static TreeNode m_ToremoveNode;
+        // What the grid shows: the kind of source ("Outlook", "OST/PST" or "OLM", "" for nothing),
+        // its file or profile, and the viewed folder's ids.
+        public static string m_ViewType = "";
+        public static string m_ViewFile = "";
+        public static string m_ViewFolder = "";
+        public static string m_ViewStoreID = "";
+        public static string m_ViewRootID = "";
+        public static string m_TempDirectory = Path.Combine(Path.GetTempPath(), "OST to PST Pro");
+        // The checked folders and their source roots that the export and extraction dialogs read.
+        public static List<TreeNode> m_List;
+        public static List<TreeNode> m_ListRoot;
+        public static string m_Choosed = "";
+        public bool m_instanceBool = false;
+        public RDOSession m_NS = new RDOSession();
+        public PersonalStorage m_PS;
+        public OlmStorage m_OLM;
+        // The page shown: the zero-based start, the end, and how many items the last step listed.
+        public int m_ViewInitial = 0;
+        public int m_ViewLast = 0;
+        public int m_LastAddition = 0;
+
+        public MainFormCustom()
+        {
+            InitializeComponent();
+            Directory.CreateDirectory(m_TempDirectory);
+        }
+
+        public void WriteLog(string text)
+        {
+            try
+            {
+                File.AppendAllText(Path.Combine(m_TempDirectory, "Log.txt"), text);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            using (PelviNia.FrmAbout about = new PelviNia.FrmAbout())
+            {
+                about.ShowDialog(this);
+            }
+        }
+
+        /// <summary>
+        /// Logs on to the chosen profile and adds one root node per store, with its folders below.
+        /// It runs on the worker thread of Configure Outlook, so the tree is reached through Invoke.
+        /// </summary>
+        public void ConfRedemption()
+        {
+            try
+            {
+                m_NS.Logon(m_ChoosedProfile);
+                foreach (RDOStore store in m_NS.Stores)
+                {
+                    TreeNode root = new TreeNode(store.Name);
+                    root.Tag = new FolderIdGetSet { Type = "Outlook", Path = m_ChoosedProfile, RootID = store.EntryID, StoreId = store.EntryID, FolderId = store.RootFolder.EntryID };
+                    addOutlookNodes(root, store.RootFolder);
+                    treeView1.Invoke((Action)(() => treeView1.Nodes.Add(root)));
+                }
+                m_NS.Logoff();
+            }
+            catch (Exception ex)
+            {
+                if (m_NS.LoggedOn)
+                {
+                    m_NS.Logoff();
+                }
+                WriteLog(DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n______________________________________\n\n\n");
+                TopMostMessageBox.Show(ex.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        private void addOutlookNodes(TreeNode parent, RDOFolder folder)
+        {
+            FolderIdGetSet parentTag = (FolderIdGetSet)parent.Tag;
+            foreach (RDOFolder subFolder in folder.Folders)
+            {
+                TreeNode node = new TreeNode(subFolder.Name);
+                node.Tag = new FolderIdGetSet { Type = "Outlook", Path = parentTag.Path, RootID = parentTag.RootID, StoreId = parentTag.StoreId, FolderId = subFolder.EntryID };
+                parent.Nodes.Add(node);
+                addOutlookNodes(node, subFolder);
+            }
+        }
+
+        public void ExpandingNode(TreeNode node)
+        {
+            treeView1.Invoke((Action)(() => node.Expand()));
+        }
+
+        private void toolStripMenuItemAddFile_Click(object sender, EventArgs e)
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog())
+            {
+                dialog.Filter = "Outlook data files (*.ost;*.pst;*.olm)|*.ost;*.pst;*.olm";
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    AddFileSource(dialog.FileName);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds an OST, PST or OLM file as a root node with its folders below. The first source put
+        /// into an empty tree is selected, listed and expanded, as after Configure Outlook.
+        /// </summary>
+        public void AddFileSource(string file)
+        {
+            try
+            {
+                TreeNode root = new TreeNode(Path.GetFileName(file));
+                root.Tag = new FolderIdGetSet { Type = "OST/PST", Path = file, RootID = file, FolderId = "" };
+                if (file.EndsWith(".olm", StringComparison.OrdinalIgnoreCase))
+                {
+                    m_OLM = OlmStorage.FromFile(file);
+                    foreach (OlmFolder folder in m_OLM.FolderHierarchy)
+                    {
+                        addOlmNodes(root, folder, "");
+                    }
+                    m_OLM.Dispose();
+                    m_OLM = null;
+                }
+                else
+                {
+                    m_PS = PersonalStorage.FromFile(file, false);
+                    ((FolderIdGetSet)root.Tag).FolderId = m_PS.RootFolder.EntityIdStr;
+                    foreach (FolderInfo folder in m_PS.RootFolder.GetSubFolders())
+                    {
+                        AddTreeViewNodes(folder, root);
+                    }
+                    m_PS.Dispose();
+                    m_PS = null;
+                }
+                bool wasEmpty = treeView1.Nodes.Count == 0;
+                treeView1.Nodes.Add(root);
+                panelMainBack.Visible = false;
+                panelMainLower.Visible = true;
+                sToolStripMenuItem.Enabled = true;
+                toolStripMenuItemExport.Enabled = true;
+                buttonRemoveAll.Text = "Remove All [" + funToGetRootCount().ToString() + "]";
+                if (wasEmpty)
+                {
+                    treeView1.SelectedNode = root;
+                    ExpandingNode(root);
+                }
+            }
+            catch (Exception ex)
+            {
+                m_PS = null;
+                m_OLM = null;
+                WriteLog(DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n______________________________________\n\n\n");
+                TopMostMessageBox.Show(ex.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// Adds the folder and those below it to the tree, under parent or else under the root node
+        /// of the viewed file, skipping the folders that the tree already holds.
+        /// </summary>
+        public void AddTreeViewNodes(FolderInfo folder, TreeNode parent = null)
+        {
+            if (parent == null)
+            {
+                parent = treeView1.Nodes.Cast<TreeNode>().FirstOrDefault(n => ((FolderIdGetSet)n.Tag).Path == m_ViewFile);
+                if (parent == null)
+                {
+                    return;
+                }
+            }
+            FolderIdGetSet parentTag = (FolderIdGetSet)parent.Tag;
+            TreeNode node = parent.Nodes.Cast<TreeNode>().FirstOrDefault(n => ((FolderIdGetSet)n.Tag).FolderId == folder.EntityIdStr);
+            if (node == null)
+            {
+                node = new TreeNode(folder.DisplayName);
+                node.Tag = new FolderIdGetSet { Type = "OST/PST", Path = parentTag.Path, RootID = parentTag.RootID, FolderId = folder.EntityIdStr };
+                parent.Nodes.Add(node);
+            }
+            foreach (FolderInfo subFolder in folder.GetSubFolders())
+            {
+                AddTreeViewNodes(subFolder, node);
+            }
+        }
+
+        /// <summary>Whether the folder with this id stands anywhere below folder.</summary>
+        public bool isSubFolderAvailable_re(FolderInfo folder, string id)
+        {
+            foreach (FolderInfo subFolder in folder.GetSubFolders())
+            {
+                if (subFolder.EntityIdStr == id || isSubFolderAvailable_re(subFolder, id))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        // An OLM folder node holds its backslash path in FolderId (RootID stays empty), as backItems walks it.
+        private void addOlmNodes(TreeNode parent, OlmFolder folder, string path)
+        {
+            TreeNode node = new TreeNode(folder.Name);
+            node.Tag = new FolderIdGetSet { Type = "OST/PST", Path = ((FolderIdGetSet)parent.Tag).Path, RootID = "", FolderId = path + folder.Name };
+            parent.Nodes.Add(node);
+            foreach (OlmFolder subFolder in folder.SubFolders)
+            {
+                addOlmNodes(node, subFolder, path + folder.Name + "\\");
+            }
+        }
+
+        /// <summary>The OLM folder at the backslash path: the first name from the top, each next one below it.</summary>
+        public static OlmFolder FindOlmFolder(OlmStorage olm, string path)
+        {
+            OlmFolder folder = null;
+            foreach (string name in path.Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                folder = folder == null ? olm.GetFolder(name, true) : folder.GetSubFolder(name, true);
+            }
+            return folder;
+        }
+
+        private void treeView1_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            if (!m_boolRemoving)
+            {
+                m_Treebases = e;
+                NodeDualclick();
+            }
+        }
+
+        private void treeView1_AfterCheck(object sender, TreeViewEventArgs e)
+        {
+            buttonRemoveAll.ImageIndex = treeView1.Nodes.Cast<TreeNode>().Any(n => n.Checked) ? 1 : 0;
+        }
+
+        /// <summary>
+        /// Views the node that m_Treebases holds: sets the m_View* fields from its FolderIdGetSet
+        /// and lists the first page of its items. A file's root node lists nothing.
+        /// </summary>
+        public void NodeDualclick()
+        {
+            TreeNode node = m_Treebases.Node;
+            FolderIdGetSet tag = (FolderIdGetSet)node.Tag;
+            m_ViewType = tag.Type == "Outlook" ? "Outlook" : tag.Path.EndsWith(".olm", StringComparison.OrdinalIgnoreCase) ? "OLM" : "OST/PST";
+            m_ViewFile = tag.Path;
+            m_ViewFolder = tag.FolderId;
+            m_ViewStoreID = tag.StoreId;
+            m_ViewRootID = tag.RootID;
+            labelViewedFolder.Invoke((Action)(() => labelViewedFolder.Text = "Viewed Folder : " + node.Text));
+            if (tag.Type == "OST/PST" && node.Level == 0)
+            {
+                dataGridView1.Invoke((Action)(() => dataGridView1.Rows.Clear()));
+                showPage(0, 0, "Note");
+                return;
+            }
+            listPage(0);
+        }
+
+        private void buttonForward_Click(object sender, EventArgs e)
+        {
+            listPage(m_ViewInitial + 1000);
+        }
+
+        private void buttonBack_Click(object sender, EventArgs e)
+        {
+            backItems();
+        }
+
+        /// <summary>
+        /// Lists the page of up to 1000 items from the zero-based start on in the viewed folder,
+        /// opening and closing its source as backItems does.
+        /// </summary>
+        private void listPage(int start)
+        {
+            try
+            {
+                dataGridView1.Invoke((Action)(() => dataGridView1.Rows.Clear()));
+                if (m_ViewType.Equals("Outlook"))
+                {
+                    if (m_NS.LoggedOn)
+                    {
+                        m_NS.Logoff();
+                    }
+                    m_NS.Logon(m_ChoosedProfile);
+                    RDOFolder folder = m_NS.GetStoreFromID(m_ViewStoreID).GetFolderFromID(m_ViewFolder);
+                    string viewType = funToReturnViewType(folder, "outlook");
+                    RDOItems items = folder.Items;
+                    showPage(start, items.Count, viewType);
+                    for (int j = m_ViewInitial + 1; j <= m_ViewLast; j++)
+                    {
+                        toAddOutlookMSG(items[j], viewType);
+                    }
+                    m_NS.Logoff();
+                }
+                else if (m_ViewType.Equals("OST/PST"))
+                {
+                    m_PS = PersonalStorage.FromFile(m_ViewFile, false);
+                    FolderInfo folder = null;
+                    m_PS.TryToGetFolderById(m_ViewFolder, out folder);
+                    string viewType = funToReturnViewType(folder, "pst");
+                    showPage(start, folder.ContentCount, viewType);
+                    foreach (MessageInfo messageInfo in folder.GetContents(m_ViewInitial, m_LastAddition))
+                    {
+                        toAddPSTMSG(messageInfo, viewType);
+                    }
+                    m_PS.Dispose();
+                    m_PS = null;
+                }
+                else if (m_ViewType.Equals("OLM"))
+                {
+                    m_OLM = OlmStorage.FromFile(m_ViewFile);
+                    OlmFolder folder = FindOlmFolder(m_OLM, m_ViewRootID + m_ViewFolder);
+                    showPage(start, folder.MessageCount, "Note");
+                    foreach (OlmMessageInfo msgInfo in folder.EnumerateMessages(m_ViewInitial, m_LastAddition))
+                    {
+                        toAddOLMMSG(msgInfo);
+                    }
+                    m_OLM.Dispose();
+                    m_OLM = null;
+                }
+            }
+            catch (Exception ex)
+            {
+                if (m_NS.LoggedOn)
+                {
+                    m_NS.Logoff();
+                }
+                m_PS = null;
+                m_OLM = null;
+                WriteLog(DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n______________________________________\n\n\n");
+                TopMostMessageBox.Show(ex.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>
+        /// Sets the paging fields for the page from start on in a folder of count items, the
+        /// "1 to N items of M" label, Back and Forward, and the grid's column titles.
+        /// </summary>
+        private void showPage(int start, int count, string viewType)
+        {
+            m_ViewInitial = start;
+            m_LastAddition = Math.Max(0, Math.Min(1000, count - start));
+            m_ViewLast = start + m_LastAddition;
+            string text = (count == 0 ? 0 : start + 1).ToString() + " to " + m_ViewLast.ToString() + " items of " + count.ToString();
+            bool contacts = viewType == "Contact";
+            buttonBack.Invoke((Action)(() => buttonBack.Enabled = start > 0));
+            buttonForward.Invoke((Action)(() => buttonForward.Enabled = m_ViewLast < count));
+            labelCountShow.Invoke((Action)(() => labelCountShow.Text = text));
+            dataGridView1.Invoke((Action)(() =>
+            {
+                ColumnFrom.HeaderText = contacts ? "Name" : "From";
+                ColumnSubject.HeaderText = contacts ? "Email Address" : "Subject";
+                ColumnDate.HeaderText = contacts ? "" : "Date";
+            }));
+        }
+
+        /// <summary>
+        /// The kind of items that the folder holds, from its container class ("IPF.Contact" gives
+        /// "Contact"). Both libraries ("outlook", "pst") name the folder's class ContainerClass.
+        /// </summary>
+        public string funToReturnViewType(dynamic folder, string source)
+        {
+            string containerClass = (string)folder.ContainerClass ?? "";
+            return containerClass.StartsWith("IPF.") ? containerClass.Substring(4) : "Note";
+        }
+
+        public void toAddOutlookMSG(RDOMail mail, string viewType)
+        {
+            RDOContactItem contact = mail as RDOContactItem;
+            if (viewType == "Contact" && contact != null)
+            {
+                addRow(mail.EntryID, contact.DisplayName, contact.EmailAddress, "");
+            }
+            else
+            {
+                addRow(mail.EntryID, mail.SenderName, mail.Subject, mail.ReceivedTime.ToString());
+            }
+        }
+
+        public void toAddPSTMSG(MessageInfo messageInfo, string viewType)
+        {
+            MapiContact contact = viewType == "Contact" ? m_PS.ExtractMessage(messageInfo.EntryIdString).ToMapiMessageItem() as MapiContact : null;
+            if (contact != null)
+            {
+                addRow(messageInfo.EntryIdString, contact.DisplayName, contact.EmailAddress, "");
+            }
+            else
+            {
+                addRow(messageInfo.EntryIdString, messageInfo.SenderName, messageInfo.Subject, messageInfo.Date.ToString());
+            }
+        }
+
+        public void toAddOLMMSG(OlmMessageInfo msgInfo)
+        {
+            addRow(msgInfo.EntryId, msgInfo.SenderName, msgInfo.Subject, msgInfo.Date.ToString());
+        }
+
+        // One grid row; its Tag is the item's entry id, which Celldualclick opens.
+        private void addRow(string entryId, params object[] cells)
+        {
+            dataGridView1.Invoke((Action)(() =>
+            {
+                int index = dataGridView1.Rows.Add(cells);
+                dataGridView1.Rows[index].Tag = entryId;
+            }));
+        }
+
+        private void dataGridView1_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            m_allbases = e;
+            Celldualclick();
+        }
+
+        /// <summary>
+        /// Writes Preview.html in previewTask_TestReverse's page style: a header line for each
+        /// name and value pair whose value is set, then the body.
+        /// </summary>
+        private void writePreview(string body, params string[] fields)
+        {
+            using (TextWriter tw = new StreamWriter(m_TempDirectory + "\\Preview" + ".html"))
+            {
+                tw.WriteLine(m_PreviewHead);
+                for (int i = 0; i + 1 < fields.Length; i += 2)
+                {
+                    if (!string.IsNullOrEmpty(fields[i + 1]))
+                    {
+                        tw.WriteLine("<span class='headerLineTitle'>" + fields[i] + ":</span>" + "<span class='headerLineText'>" + System.Net.WebUtility.HtmlEncode(fields[i + 1]) + "</span>" + "<br/>");
+                    }
+                }
+                if (body != null)
+                {
+                    tw.WriteLine("<br/>" + System.Net.WebUtility.HtmlEncode(body).Replace("\n", "<br/>"));
+                }
+                tw.WriteLine("</body></html>");
+            }
+        }
+
+        public void previewContact(MapiMessage msg)
+        {
+            try
+            {
+                MapiContact contact = (MapiContact)msg.ToMapiMessageItem();
+                writePreview(contact.Body, "Name", contact.DisplayName, "Company", contact.CompanyName, "Email", contact.EmailAddress, "Business Phone", contact.BusinessTelephoneNumber);
+            }
+            catch (Exception ex)
+            {
+                TopMostMessageBox.Show(ex.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        public void previewCalendar(MapiMessage msg)
+        {
+            try
+            {
+                MapiCalendar calendar = (MapiCalendar)msg.ToMapiMessageItem();
+                writePreview(calendar.Body, "Subject", calendar.Subject, "Location", calendar.Location, "Start", calendar.StartDate.ToString(), "End", calendar.EndDate.ToString());
+            }
+            catch (Exception ex)
+            {
+                TopMostMessageBox.Show(ex.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        public void previewJournal(MapiMessage msg)
+        {
+            try
+            {
+                MapiJournal journal = (MapiJournal)msg.ToMapiMessageItem();
+                writePreview(journal.Body, "Subject", journal.Subject, "Start", journal.StartDate.ToString(), "End", journal.EndDate.ToString());
+            }
+            catch (Exception ex)
+            {
+                TopMostMessageBox.Show(ex.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        public void previewDistList(MapiMessage msg)
+        {
+            try
+            {
+                MapiDistributionList list = (MapiDistributionList)msg.ToMapiMessageItem();
+                List<string> fields = new List<string> { "Name", list.DisplayName };
+                foreach (MapiDistributionListMember member in list.Members)
+                {
+                    fields.Add("Member");
+                    fields.Add(member.DisplayName + " <" + member.EmailAddress + ">");
+                }
+                writePreview(null, fields.ToArray());
+            }
+            catch (Exception ex)
+            {
+                TopMostMessageBox.Show(ex.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        /// <summary>Every checked node, at any depth.</summary>
+        public void FindCheckedNodes(List<TreeNode> list, TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (node.Checked)
+                {
+                    list.Add(node);
+                }
+                FindCheckedNodes(list, node.Nodes);
+            }
+        }
+
+        private void findRootNodes(List<TreeNode> list, TreeNodeCollection nodes, Func<string, bool> isType)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (isType(((FolderIdGetSet)node.Tag).Type))
+                {
+                    list.Add(node);
+                }
+            }
+        }
+
+        /// <summary>The roots of file sources.</summary>
+        public void FindRootNodesForFile(List<TreeNode> list, TreeNodeCollection nodes)
+        {
+            findRootNodes(list, nodes, type => type == "OST/PST");
+        }
+
+        /// <summary>The roots of file sources, whose sizes count against the licence.</summary>
+        public void FindRootNodesForSize(List<TreeNode> list, TreeNodeCollection nodes)
+        {
+            FindRootNodesForFile(list, nodes);
+        }
+
+        /// <summary>The roots of folder sources.</summary>
+        public void FindRootNodesForSizeSend(List<TreeNode> list, TreeNodeCollection nodes)
+        {
+            findRootNodes(list, nodes, type => type == "EML Folder" || type == "MSG Folder" || type == "EMLX Folder");
+        }
+
+        /// <summary>The roots of MBOX sources.</summary>
+        public void FindRootNodesForMBOX(List<TreeNode> list, TreeNodeCollection nodes)
+        {
+            findRootNodes(list, nodes, type => type.StartsWith("MBOX"));
+        }
+
+        /// <summary>The MBOX roots that are checked or have a checked node below them.</summary>
+        public void FindCheckedNodesMboxFile(List<TreeNode> list, TreeNodeCollection nodes)
+        {
+            List<TreeNode> mboxRoots = new List<TreeNode>();
+            FindRootNodesForMBOX(mboxRoots, nodes);
+            FindCheckedRootNodesFile(list, mboxRoots);
+        }
+
+        /// <summary>The given roots that are checked or have a checked node below them.</summary>
+        public void FindCheckedRootNodesFile(List<TreeNode> list, List<TreeNode> roots)
+        {
+            foreach (TreeNode root in roots)
+            {
+                List<TreeNode> checkedBelow = new List<TreeNode>();
+                FindCheckedNodes(checkedBelow, root.Nodes);
+                if (root.Checked || checkedBelow.Count > 0)
+                {
+                    list.Add(root);
+                }
+            }
+        }
+
+        /// <summary>The bytes of the files of the given roots that are checked or have a checked node below them.</summary>
+        public long FindCheckedRootNodesSize(List<TreeNode> roots)
+        {
+            List<TreeNode> checkedRoots = new List<TreeNode>();
+            FindCheckedRootNodesFile(checkedRoots, roots);
+            return checkedRoots.Select(n => ((FolderIdGetSet)n.Tag).Path).Where(File.Exists).Sum(path => new FileInfo(path).Length);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace PelviNia
             // Both calls must run before any window is created, or the second throws.
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new Form1());
+            Application.Run(new BelsaNor.MainFormCustom());
         }
     }
 }
