@@ -181,6 +181,21 @@ namespace PelviNia.Tests
             };
         }
 
+        /// <summary>Picks the file in the open-file dialog (Mono's own) and opens it.</summary>
+        public static Action<Form> OpenFile(string path)
+        {
+            return dialog =>
+            {
+                dialog.Controls.OfType<ComboBox>().Last(c => c.GetType() == typeof(ComboBox)).Text = path;
+                dialog.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+            };
+        }
+
+        public static void AddFile(MainFormCustom form, string path)
+        {
+            Click(form, "toolStripMenuItemAddFile", OpenFile(path));
+        }
+
         /// <summary>A folder of mails, each from its own sender to Ann, with one attachment "a.txt".</summary>
         public static XElement Mails(string name, int count, params XElement[] subFolders)
         {
