@@ -9,7 +9,7 @@ namespace PelviNia.Tests
     {
         internal static void ConfigureOutlook(MainFormCustom form)
         {
-            Ui.Click(form, "toolStripMenuItemConfigureOutlook", chooser => Ui.Get<Button>(chooser, "buttonOk").PerformClick());
+            Ui.Click(form, "toolStripMenuItemConfigureOutlook", chooser => Ui.Press(Ui.Get<Button>(chooser, "buttonOk")));
         }
 
         [Fact]
@@ -22,7 +22,7 @@ namespace PelviNia.Tests
                 Ui.Click(form, "toolStripMenuItemConfigureOutlook", chooser =>
                 {
                     profiles = Ui.Get<ComboBox>(chooser, "comboBoxProfiles").Items.Cast<object>().ToArray();
-                    Ui.Get<Button>(chooser, "buttonOk").PerformClick();
+                    Ui.Press(Ui.Get<Button>(chooser, "buttonOk"));
                 });
 
                 Assert.Equal(new object[] { "Work" }, profiles);
@@ -96,7 +96,7 @@ namespace PelviNia.Tests
             using (MainFormCustom form = Ui.NewMainWindow())
             {
                 Ui.Profile();
-                Ui.Click(form, "toolStripMenuItemConfigureOutlook", chooser => Ui.Get<Button>(chooser, "buttonCancel").PerformClick());
+                Ui.Click(form, "toolStripMenuItemConfigureOutlook", chooser => Ui.Press(Ui.Get<Button>(chooser, "buttonCancel")));
                 Assert.False(Form1.m_choosedProfile);
                 Assert.Empty(Ui.Tree(form).Nodes);
                 Assert.True(Ui.Get<Panel>(form, "panelMainBack").Visible);

@@ -28,7 +28,7 @@ namespace PelviNia.Tests
                 Ui.Click(form, "aboutToolStripMenuItem", about =>
                 {
                     title = Ui.Text(about, "lblProductTitleV");
-                    Ui.Get<Button>(about, "btnOk").PerformClick();
+                    Ui.Press(Ui.Get<Button>(about, "btnOk"));
                     open = about.Visible;
                 });
                 Assert.Equal("Obveza for OST to PST Ver 26.0", title);

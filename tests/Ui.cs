@@ -55,7 +55,12 @@ namespace PelviNia.Tests
 
         public static T Get<T>(object form, string name)
         {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
+            Type type = form.GetType();
+            while (type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance) == null)
+            {
+                type = type.BaseType;
+            }
+            return (T)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
         }
 
         public static string Text(Form form, string name)
@@ -95,7 +100,7 @@ namespace PelviNia.Tests
                 }
                 else
                 {
-                    ((Button)control).PerformClick();
+                    Press((Button)control);
                 }
             }, answers);
         }
@@ -128,7 +133,17 @@ namespace PelviNia.Tests
                         messages.Add((string)text.GetValue(dialog));
                     }
                     Action<Form> answer = queue.Count > 0 ? queue.Dequeue() : Ok;
-                    dialog.BeginInvoke((Action)(() => answer(dialog)));
+                    dialog.BeginInvoke((Action)(() =>
+                    {
+                        try
+                        {
+                            answer(dialog);
+                        }
+                        catch (Exception ex)
+                        {
+                            messages.Add("left open: " + ex);
+                        }
+                    }));
                 }
             };
             timer.Start();
@@ -148,6 +163,12 @@ namespace PelviNia.Tests
             }
             Assert.Empty(queue);
             return messages;
+        }
+
+        /// <summary>Clicks the button as the mouse does, also before its dialog has taken the focus.</summary>
+        public static void Press(Button button)
+        {
+            typeof(Button).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { EventArgs.Empty });
         }
 
         public static void Ok(Form dialog)
@@ -177,7 +198,7 @@ namespace PelviNia.Tests
             return dialog =>
             {
                 Get<TextBox>(dialog, "textBoxDestination").Text = folder;
-                Get<Button>(dialog, "buttonStart").PerformClick();
+                Press(Get<Button>(dialog, "buttonStart"));
             };
         }
 
@@ -187,7 +208,7 @@ namespace PelviNia.Tests
             return dialog =>
             {
                 dialog.Controls.OfType<ComboBox>().Last(c => c.GetType() == typeof(ComboBox)).Text = path;
-                dialog.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+                Press(dialog.Controls.OfType<Button>().Single(b => b.Text == "Open"));
             };
         }
 
