@@ -128,6 +128,8 @@ namespace BelsaNor
             this.panelMainBack.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.panelMainBack.Dock = System.Windows.Forms.DockStyle.Fill;
             this.panelMainBack.Name = "panelMainBack";
+            this.panelMainBack.Location = new System.Drawing.Point(0, 24);
+            this.panelMainBack.Size = new System.Drawing.Size(1000, 591);
             // 
             // panelMainLower
             // 
@@ -143,6 +145,8 @@ namespace BelsaNor
             this.panelMainLower.Controls.Add(this.panelTreeview);
             this.panelMainLower.Dock = System.Windows.Forms.DockStyle.Fill;
             this.panelMainLower.Name = "panelMainLower";
+            this.panelMainLower.Location = new System.Drawing.Point(0, 24);
+            this.panelMainLower.Size = new System.Drawing.Size(1000, 591);
             this.panelMainLower.Visible = false;
             // 
             // panelTreeview
