@@ -15,8 +15,8 @@ namespace BelsaNor
 {
     public partial class MainFormCustom : Form
     {
-        // The head of every preview page. The two media blocks define the same classes. The only difference is
-        // pageHeader, which is hidden on screen and shown when printing.
+        // The head of every preview page. The two media blocks define the same classes. The only
+        // difference is pageHeader, which is hidden on screen and shown when printing.
         private static readonly string m_PreviewHead = "<html><head><meta charset=\"utf-8\"><style type=\"text/css\">" +
          "h4{text-align: left;}" +
         "@media screen {" +
@@ -895,11 +895,25 @@ namespace BelsaNor
             }
             catch (Exception ex)
             {
-                m_PS = null;
-                m_OLM = null;
-                WriteLog(DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n______________________________________\n\n\n");
-                TopMostMessageBox.Show(ex.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                reportSourceError(ex);
             }
+        }
+
+        // After a source failed to load: closes the files left open, then logs and shows the error.
+        private void reportSourceError(Exception ex)
+        {
+            if (m_PS != null)
+            {
+                m_PS.Dispose();
+                m_PS = null;
+            }
+            if (m_OLM != null)
+            {
+                m_OLM.Dispose();
+                m_OLM = null;
+            }
+            WriteLog(DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n______________________________________\n\n\n");
+            TopMostMessageBox.Show(ex.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>
@@ -1072,10 +1086,7 @@ namespace BelsaNor
                 {
                     m_NS.Logoff();
                 }
-                m_PS = null;
-                m_OLM = null;
-                WriteLog(DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n______________________________________\n\n\n");
-                TopMostMessageBox.Show(ex.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                reportSourceError(ex);
             }
         }
 
