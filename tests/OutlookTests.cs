@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using BelsaNor;
@@ -17,7 +19,7 @@ namespace PelviNia.Tests
         {
             using (MainFormCustom form = Ui.NewMainWindow())
             {
-                Ui.Profile(new[] { Ui.Mails("Big", 3) });
+                Environment.SetEnvironmentVariable("OUTLOOK_PROFILES", Path.Combine(Ui.RepoRoot(), "stubs", "profiles"));
                 object[] profiles = null;
                 Ui.Click(form, "toolStripMenuItemConfigureOutlook", chooser =>
                 {
@@ -25,9 +27,9 @@ namespace PelviNia.Tests
                     Ui.Press(Ui.Get<Button>(chooser, "buttonOk"));
                 });
 
-                Assert.Equal(new object[] { "Work" }, profiles);
+                Assert.Equal(new object[] { "Outlook" }, profiles);
                 TreeView tree = Ui.Tree(form);
-                Assert.Equal(new[] { "Mailbox", "Store0" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(new[] { "Mailbox" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
                 Assert.Equal("Projects", Ui.Node(form, "Mailbox", "Inbox", "Projects").Text);
                 Assert.Same(tree.Nodes[0], tree.SelectedNode);
                 Assert.True(tree.Nodes[0].IsExpanded);
@@ -35,7 +37,7 @@ namespace PelviNia.Tests
                 Assert.Equal("0 to 0 items of 0", Ui.Text(form, "labelCountShow"));
                 Assert.True(Ui.Get<Panel>(form, "panelMainLower").Visible);
                 Assert.True(Ui.Get<ToolStripMenuItem>(form, "toolStripMenuItemExport").Enabled);
-                Assert.Equal("Remove All [2]", Ui.Text(form, "buttonRemoveAll"));
+                Assert.Equal("Remove All [1]", Ui.Text(form, "buttonRemoveAll"));
             }
         }
 
