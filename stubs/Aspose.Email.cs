@@ -234,7 +234,6 @@ namespace Aspose.Email.Storage.Pst
         }
 
         public string EntryIdString { get; private set; }
-        public string MessageClass { get { return StoreFile.Text(element, "MessageClass") ?? "IPM.Note"; } }
         public string Subject { get { return StoreFile.Text(element, "Subject"); } }
         public string SenderName { get { return StoreFile.Text(element, "SenderName"); } }
         public DateTime Date { get { return StoreFile.Date(element, "Date"); } }

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using Aspose.Email.Mapi;
@@ -48,13 +47,7 @@ namespace BelsaNor
             }
             if (m_BoolFolderOpen)
             {
-                try
-                {
-                    Process.Start(destination);
-                }
-                catch (Exception)
-                {
-                }
+                OpenFolder(destination);
             }
             return count + " attachments saved to " + destination;
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using Aspose.Email.Mapi;
@@ -50,13 +49,7 @@ namespace BelsaNor
             File.WriteAllLines(path, lines);
             if (m_BoolFolderOpen)
             {
-                try
-                {
-                    Process.Start(destination);
-                }
-                catch (Exception)
-                {
-                }
+                OpenFolder(destination);
             }
             return seen.Count + " " + MainFormCustom.m_Choosed + " addresses saved to " + path;
         }

@@ -780,6 +780,7 @@ namespace BelsaNor
             }
             catch (Exception)
             {
+                // A log that can't be written must not stop the job that reports to it.
             }
         }
 

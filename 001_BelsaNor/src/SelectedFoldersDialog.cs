@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using Aspose.Email.Mapi;
@@ -159,6 +160,19 @@ namespace BelsaNor
         private static int Limit(int count)
         {
             return CForLaunchUp.m_bFreeVersion ? Math.Min(count, 25) : count;
+        }
+
+        /// <summary>Opens the folder in the file manager, when the machine has one.</summary>
+        protected static void OpenFolder(string folder)
+        {
+            try
+            {
+                Process.Start(folder);
+            }
+            catch (Exception)
+            {
+                // Without a file manager the files are still written; only the window stays shut.
+            }
         }
 
         /// <summary>The node texts from the root of the tree down to the node.</summary>
