@@ -118,6 +118,11 @@ namespace BelsaNor
                                 catch (Exception ex)
                                 {
                                     string message = ex.Message;
+                                    this.m_instanceBool = false;
+                                    progressDialog.Invoke(new Action(delegate ()
+                                    {
+                                        progressDialog.Close();
+                                    }));
                                     return;
                                 }
                             }).Start();

@@ -811,12 +811,15 @@ namespace BelsaNor
                     this.m_PS.Dispose();
                 }
                 // ShowDialog blocks until the export dialog closes. Any exception in this method
-                // is swallowed without a message.
+                // is shown in a message.
                 ExportFileDialogMain form1 = new ExportFileDialogMain();
                 form1.ShowDialog();
+                form1.Dispose();
             }
-            catch(Exception)
-            { }
+            catch(Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
     }
 }

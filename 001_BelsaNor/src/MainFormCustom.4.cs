@@ -67,7 +67,7 @@ namespace BelsaNor
                         {
                             // Every node in m_CheckedRootNode is cast to FolderIdGetSet, including
                             // the mbox nodes added above. Each Tag must hold that type, or the
-                            // cast throws and the empty catch ends the click quietly.
+                            // cast throws and the catch shows its message.
                             FolderIdGetSet GetIdVal = (FolderIdGetSet)Node.Tag;
                             if (CForLaunchUp.m_UsedFiles.Contains(GetIdVal.RootID))
                             {
@@ -145,10 +145,11 @@ namespace BelsaNor
                 ExportFileDialogMain Win = new ExportFileDialogMain();
                 // The dialog is modal, so this handler stays blocked until the user closes it.
                 Win.ShowDialog();
+                Win.Dispose();
             }
             catch (Exception M)
             {
-
+                MessageBox.Show(this, M.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
         }
@@ -254,10 +255,11 @@ namespace BelsaNor
                 }
                 ExtractAttachments Win = new ExtractAttachments();
                 Win.ShowDialog();
+                Win.Dispose();
             }
             catch (Exception M)
             {
-
+                MessageBox.Show(this, M.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
         }
@@ -361,10 +363,11 @@ namespace BelsaNor
                 }
                 ExtractEmailAddresses Win = new ExtractEmailAddresses();
                 Win.ShowDialog();
+                Win.Dispose();
             }
             catch (Exception M)
             {
-
+                MessageBox.Show(this, M.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
         }

@@ -515,6 +515,7 @@ namespace BelsaNor
                                 var repeat = false;
                                 do
                                 {
+                                    repeat = false;
                                     var mail = Items[j];
                                     try
                                     {
