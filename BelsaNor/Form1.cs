@@ -6,11 +6,11 @@ namespace BelsaNor
 {
     /// <summary>
     /// The Outlook profile chooser that "Configure Outlook" opens. OK hands the chosen profile to
-    /// MainFormCustom.m_ChoosedProfile and sets m_choosedProfile; Cancel leaves it false.
+    /// MainFormCustom.m_ChoosedProfile and sets m_bProfileChosen; Cancel leaves it false.
     /// </summary>
     public class Form1 : Form
     {
-        public static bool m_choosedProfile = false;
+        public static bool m_bProfileChosen = false;
         private System.Windows.Forms.Label labelProfile;
         private System.Windows.Forms.ComboBox comboBoxProfiles;
         private System.Windows.Forms.Button buttonOk;
@@ -19,7 +19,7 @@ namespace BelsaNor
         public Form1()
         {
             InitializeComponent();
-            m_choosedProfile = false;
+            m_bProfileChosen = false;
             comboBoxProfiles.Items.AddRange(new RDOSession().Profiles.ToArray());
             if (comboBoxProfiles.Items.Count > 0)
             {
@@ -34,7 +34,7 @@ namespace BelsaNor
                 MessageBox.Show(this, "Please select an Outlook profile.", "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            m_choosedProfile = true;
+            m_bProfileChosen = true;
             MainFormCustom.m_ChoosedProfile = (string)comboBoxProfiles.SelectedItem;
             this.Close();
         }

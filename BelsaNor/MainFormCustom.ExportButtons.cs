@@ -142,14 +142,14 @@ namespace BelsaNor
                 {
                     m_PS.Dispose();
                 }
-                ExportFileDialogMain Win = new ExportFileDialogMain();
+                ExportFileDialogMain dialog = new ExportFileDialogMain();
                 // The dialog is modal, so this handler stays blocked until the user closes it.
-                Win.ShowDialog();
-                Win.Dispose();
+                dialog.ShowDialog();
+                dialog.Dispose();
             }
-            catch (Exception M)
+            catch (Exception ex)
             {
-                MessageBox.Show(this, M.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(this, ex.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
         }
@@ -253,13 +253,13 @@ namespace BelsaNor
                 {
                     m_PS.Dispose();
                 }
-                ExtractAttachments Win = new ExtractAttachments();
-                Win.ShowDialog();
-                Win.Dispose();
+                ExtractAttachments dialog = new ExtractAttachments();
+                dialog.ShowDialog();
+                dialog.Dispose();
             }
-            catch (Exception M)
+            catch (Exception ex)
             {
-                MessageBox.Show(this, M.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(this, ex.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
         }
@@ -361,13 +361,13 @@ namespace BelsaNor
                 {
                     m_PS.Dispose();
                 }
-                ExtractEmailAddresses Win = new ExtractEmailAddresses();
-                Win.ShowDialog();
-                Win.Dispose();
+                ExtractEmailAddresses dialog = new ExtractEmailAddresses();
+                dialog.ShowDialog();
+                dialog.Dispose();
             }
-            catch (Exception M)
+            catch (Exception ex)
             {
-                MessageBox.Show(this, M.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(this, ex.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
         }

@@ -15,10 +15,10 @@ namespace BelsaNor
             {
                 // The event args are kept in a static field so that other members of the form can
                 // read the arguments of the last profile request.
-                MainFormCustom.m_allbases = e;
+                MainFormCustom.m_ClickArgs = e;
                 // This flag is true only while the background profile load below is running.
                 // Clicks that arrive during that time are ignored silently.
-                if (!this.m_instanceBool)
+                if (!this.m_bLoadingProfile)
                 {
                     bool profileExists = false;
                     if (this.treeView1.Nodes.Count > 0)
@@ -45,13 +45,13 @@ namespace BelsaNor
                     {
                         this.panelMainBack.Visible = false;
                         this.panelMainLower.Visible = true;
-                        // Form1 is modal. After it closes, Form1.m_choosedProfile and
+                        // Form1 is modal. After it closes, Form1.m_bProfileChosen and
                         // MainFormCustom.m_ChoosedProfile carry the user's choice. A cancelled
                         // dialog or an empty profile name skips the load.
                         new Form1().ShowDialog();
                         // Both conditions must hold. A chosen flag with an empty profile name does
                         // not start a load.
-                        if (Form1.m_choosedProfile && MainFormCustom.m_ChoosedProfile != "")
+                        if (Form1.m_bProfileChosen && MainFormCustom.m_ChoosedProfile != "")
                         {
                             // The wait form is created here but shown only after the worker thread
                             // has started. The worker closes it through Invoke once loading ends.
@@ -63,7 +63,7 @@ namespace BelsaNor
                             {
                                 try
                                 {
-                                    this.m_instanceBool = true;
+                                    this.m_bLoadingProfile = true;
                                     // Whether the tree was empty has to be captured before
                                     // ConfRedemption adds the profile's nodes. Checking afterwards
                                     // would always see a non-empty tree.
@@ -90,10 +90,10 @@ namespace BelsaNor
                                             {
                                                 this.treeView1.SelectedNode = this.treeView1.Nodes[0];
                                             }));
-                                            // NodeDualclick reads the node from this static, so
+                                            // ViewNode reads the node from this static, so
                                             // the static must be assigned before the call.
-                                            MainFormCustom.m_Treebases = new TreeViewEventArgs(this.treeView1.Nodes[0]);
-                                            this.NodeDualclick();
+                                            MainFormCustom.m_SelectArgs = new TreeViewEventArgs(this.treeView1.Nodes[0]);
+                                            this.ViewNode();
                                             this.buttonRemoveAll.Invoke(new Action(delegate ()
                                             {
                                                 this.buttonRemoveAll.Text = "Remove All [" + this.funToGetRootCount().ToString() + "]";
@@ -108,7 +108,7 @@ namespace BelsaNor
                                             this.buttonRemoveAll.Text = "Remove All [" + this.funToGetRootCount().ToString() + "]";
                                         }));
                                     }
-                                    this.m_instanceBool = false;
+                                    this.m_bLoadingProfile = false;
                                     progressDialog.Invoke(new Action(delegate ()
                                     {
                                         progressDialog.Close();
@@ -118,7 +118,7 @@ namespace BelsaNor
                                 catch (Exception ex)
                                 {
                                     string message = ex.Message;
-                                    this.m_instanceBool = false;
+                                    this.m_bLoadingProfile = false;
                                     progressDialog.Invoke(new Action(delegate ()
                                     {
                                         progressDialog.Close();

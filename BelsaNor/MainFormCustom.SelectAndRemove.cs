@@ -144,27 +144,27 @@ namespace BelsaNor
                                                 // checked or not. The roots are copied to a list
                                                 // first because the tree collection cannot change
                                                 // while it is being enumerated.
-                                                List<TreeNode> newTempList = new List<TreeNode>();
+                                                List<TreeNode> rootNodes = new List<TreeNode>();
                                                 foreach(TreeNode tNode in treeView1.Nodes)
                                                 {
                                                     if(tNode.Level == 0)
                                                     {
-                                                        newTempList.Add(tNode);
+                                                        rootNodes.Add(tNode);
                                                     }
                                                 }
-                                                if(newTempList.Count > 0)
+                                                if(rootNodes.Count > 0)
                                                 {
-                                                    for (int j = 0; j < newTempList.Count; j++)
+                                                    for (int j = 0; j < rootNodes.Count; j++)
                                                     {
-                                                        if(((FolderIdGetSet)newTempList[j].Tag).Type == "Outlook")
+                                                        if(((FolderIdGetSet)rootNodes[j].Tag).Type == "Outlook")
                                                         {
-                                                            treeView1.Nodes.Remove(newTempList[j]);
+                                                            treeView1.Nodes.Remove(rootNodes[j]);
                                                             // i drops by one for each root removed before the
                                                             // one in hand, since only those shift the roots
                                                             // still to visit. For example, with roots [a.pst,
                                                             // Outlook, Outlook] and i = 3, removing both
                                                             // Outlook roots leaves i = 2, so a.pst comes next.
-                                                            if (j < newTempList.IndexOf(rootNode))
+                                                            if (j < rootNodes.IndexOf(rootNode))
                                                             {
                                                                 i = i - 1;
                                                             }
@@ -812,9 +812,9 @@ namespace BelsaNor
                 }
                 // ShowDialog blocks until the export dialog closes. Any exception in this method
                 // is shown in a message.
-                ExportFileDialogMain form1 = new ExportFileDialogMain();
-                form1.ShowDialog();
-                form1.Dispose();
+                ExportFileDialogMain dialog = new ExportFileDialogMain();
+                dialog.ShowDialog();
+                dialog.Dispose();
             }
             catch(Exception ex)
             {

@@ -42,7 +42,7 @@ namespace BelsaNor
         /// recurrence and HTML body. Nothing is written when Preview.html already exists, so the
         /// caller has to delete the previous preview first or the old page stays on screen.
         /// </summary>
-        public void previewTask_TestReverse(dynamic msg)
+        public void previewTask(dynamic msg)
         {
             try
             {
@@ -146,16 +146,16 @@ namespace BelsaNor
         }
         /// <summary>
         /// Shows the item on the clicked grid row in the browser control. It reads the click
-        /// arguments stored in m_allbases, uses the row Tag as the entry ID, and picks the renderer
+        /// arguments stored in m_ClickArgs, uses the row Tag as the entry ID, and picks the renderer
         /// from m_ViewType ("Outlook" or "OST/PST").
         /// </summary>
-        public void Celldualclick()
+        public void CellDoubleClick()
         {
             try
             {
-                // The cast throws if m_allbases holds anything other than cell event arguments,
+                // The cast throws if m_ClickArgs holds anything other than cell event arguments,
                 // and the outer catch then reports it.
-                var r = (DataGridViewCellEventArgs)m_allbases;
+                var r = (DataGridViewCellEventArgs)m_ClickArgs;
                 // RowIndex is -1 when the click lands on the column header, so there is no item to
                 // show.
                 if (r.RowIndex == -1)
@@ -379,7 +379,7 @@ namespace BelsaNor
                             {
                                 if (message.MessageClass == "IPM.Task")
                                 {
-                                    previewTask_TestReverse(message);
+                                    previewTask(message);
                                 }
                                 else
                                 {
@@ -577,7 +577,7 @@ namespace BelsaNor
                                         AddTreeViewNodes(subFolder);
                                         break;
                                     }
-                                    else if (isSubFolderAvailable_re(subFolder, m_ViewFolder))
+                                    else if (isSubFolderAvailable(subFolder, m_ViewFolder))
                                     {
                                         AddTreeViewNodes(subFolder);
                                         break;
@@ -741,8 +741,8 @@ namespace BelsaNor
             }
         }
 
-        public static EventArgs m_allbases;
-        public static TreeViewEventArgs m_Treebases;
+        public static EventArgs m_ClickArgs;
+        public static TreeViewEventArgs m_SelectArgs;
         public static string m_ChoosedProfile = "";
         public static bool m_boolRemoving = false;
         public static TreeNode m_ToremoveNode;
@@ -758,7 +758,7 @@ namespace BelsaNor
         public static List<TreeNode> m_List;
         public static List<TreeNode> m_ListRoot;
         public static string m_Choosed = "";
-        public bool m_instanceBool = false;
+        public bool m_bLoadingProfile = false;
         public RDOSession m_NS = new RDOSession();
         public PersonalStorage m_PS;
         public OlmStorage m_OLM;
@@ -947,11 +947,11 @@ namespace BelsaNor
         }
 
         /// <summary>Whether the folder with this id stands anywhere below folder.</summary>
-        public bool isSubFolderAvailable_re(FolderInfo folder, string id)
+        public bool isSubFolderAvailable(FolderInfo folder, string id)
         {
             foreach (FolderInfo subFolder in folder.GetSubFolders())
             {
-                if (subFolder.EntityIdStr == id || isSubFolderAvailable_re(subFolder, id))
+                if (subFolder.EntityIdStr == id || isSubFolderAvailable(subFolder, id))
                 {
                     return true;
                 }
@@ -986,8 +986,8 @@ namespace BelsaNor
         {
             if (!m_boolRemoving)
             {
-                m_Treebases = e;
-                NodeDualclick();
+                m_SelectArgs = e;
+                ViewNode();
             }
         }
 
@@ -997,12 +997,12 @@ namespace BelsaNor
         }
 
         /// <summary>
-        /// Views the node that m_Treebases holds: sets the m_View* fields from its FolderIdGetSet
+        /// Views the node that m_SelectArgs holds: sets the m_View* fields from its FolderIdGetSet
         /// and lists the first page of its items. A file's root node lists nothing.
         /// </summary>
-        public void NodeDualclick()
+        public void ViewNode()
         {
-            TreeNode node = m_Treebases.Node;
+            TreeNode node = m_SelectArgs.Node;
             FolderIdGetSet tag = (FolderIdGetSet)node.Tag;
             m_ViewType = tag.Type == "Outlook" ? "Outlook" : tag.Path.EndsWith(".olm", StringComparison.OrdinalIgnoreCase) ? "OLM" : "OST/PST";
             m_ViewFile = tag.Path;
@@ -1155,7 +1155,7 @@ namespace BelsaNor
             addRow(msgInfo.EntryId, msgInfo.SenderName, msgInfo.Subject, msgInfo.Date.ToString());
         }
 
-        // One grid row; its Tag is the item's entry id, which Celldualclick opens.
+        // One grid row; its Tag is the item's entry id, which CellDoubleClick opens.
         private void addRow(string entryId, params object[] cells)
         {
             dataGridView1.Invoke((Action)(() =>
@@ -1167,12 +1167,12 @@ namespace BelsaNor
 
         private void dataGridView1_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
-            m_allbases = e;
-            Celldualclick();
+            m_ClickArgs = e;
+            CellDoubleClick();
         }
 
         /// <summary>
-        /// Writes Preview.html in previewTask_TestReverse's page style: a header line for each
+        /// Writes Preview.html in previewTask's page style: a header line for each
         /// name and value pair whose value is set, then the body.
         /// </summary>
         private void writePreview(string body, params string[] fields)

@@ -99,7 +99,7 @@ namespace PelviNia.Tests
             {
                 Ui.Profile();
                 Ui.Click(form, "toolStripMenuItemConfigureOutlook", chooser => Ui.Press(Ui.Get<Button>(chooser, "buttonCancel")));
-                Assert.False(Form1.m_choosedProfile);
+                Assert.False(Form1.m_bProfileChosen);
                 Assert.Empty(Ui.Tree(form).Nodes);
                 Assert.True(Ui.Get<Panel>(form, "panelMainBack").Visible);
 
