@@ -23,9 +23,8 @@ namespace BelsaNor
                     bool profileExists = false;
                     if (this.treeView1.Nodes.Count > 0)
                     {
-                        foreach (object obj in this.treeView1.Nodes)
+                        foreach (TreeNode treeNode in this.treeView1.Nodes)
                         {
-                            TreeNode treeNode = (TreeNode)obj;
                             // Only root nodes are checked, and the tree allows one Outlook profile
                             // at a time. The cast assumes every root node's Tag is a
                             // FolderIdGetSet, so a root with any other Tag throws and ends up in
@@ -67,15 +66,7 @@ namespace BelsaNor
                                     // Whether the tree was empty has to be captured before
                                     // ConfRedemption adds the profile's nodes. Checking afterwards
                                     // would always see a non-empty tree.
-                                    bool wasEmpty = false;
-                                    if (this.treeView1.Nodes.Count > 0)
-                                    {
-                                        wasEmpty = false;
-                                    }
-                                    else
-                                    {
-                                        wasEmpty = true;
-                                    }
+                                    bool wasEmpty = this.treeView1.Nodes.Count == 0;
                                     this.ConfRedemption();
                                     // Only the first source loaded into an empty tree is
                                     // auto-selected, opened and expanded. Adding a profile next to
@@ -115,9 +106,8 @@ namespace BelsaNor
                                     }));
                                     return;
                                 }
-                                catch (Exception ex)
+                                catch (Exception)
                                 {
-                                    string message = ex.Message;
                                     this.m_bLoadingProfile = false;
                                     progressDialog.Invoke(new Action(delegate ()
                                     {
@@ -145,9 +135,8 @@ namespace BelsaNor
                     }
                 }
             }
-            catch (Exception ex2)
+            catch (Exception)
             {
-                string message2 = ex2.Message;
             }
         }
 
@@ -186,12 +175,10 @@ namespace BelsaNor
                                 if (!File.Exists(previewPath))
                                 {
                                     StreamWriter streamWriter = new StreamWriter(previewPath);
-                                    string emptyHtml = "<!DOCTYPE html><html><body></body></html>";
-                                    streamWriter.WriteLine(emptyHtml);
+                                    streamWriter.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                     streamWriter.Close();
                                 }
-                                string previewFile = MainFormCustom.m_TempDirectory + "\\Preview.html";
-                                FileInfo fInfo = new FileInfo(previewFile);
+                                FileInfo fInfo = new FileInfo(previewPath);
                                 this.wB.Invoke(new Action(delegate ()
                                 {
                                     // The browser is pointed at the blank page through a file URI
@@ -236,12 +223,10 @@ namespace BelsaNor
                                 if (!File.Exists(previewPath))
                                 {
                                     StreamWriter streamWriter = new StreamWriter(previewPath);
-                                    string emptyHtml = "<!DOCTYPE html><html><body></body></html>";
-                                    streamWriter.WriteLine(emptyHtml);
+                                    streamWriter.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                     streamWriter.Close();
                                 }
-                                string previewFile = MainFormCustom.m_TempDirectory + "\\Preview.html";
-                                FileInfo fInfo = new FileInfo(previewFile);
+                                FileInfo fInfo = new FileInfo(previewPath);
                                 this.wB.Invoke(new Action(delegate ()
                                 {
                                     this.wB.Url = new Uri("file:///" + fInfo.FullName);
@@ -264,9 +249,8 @@ namespace BelsaNor
                             // while enumerating treeView1.Nodes would change the collection under
                             // the enumerator.
                             List<TreeNode> rootNodes = new List<TreeNode>();
-                            foreach (object obj in this.treeView1.Nodes)
+                            foreach (TreeNode treeNode in this.treeView1.Nodes)
                             {
-                                TreeNode treeNode = (TreeNode)obj;
                                 if (treeNode.Level == 0)
                                 {
                                     rootNodes.Add(treeNode);
@@ -307,12 +291,10 @@ namespace BelsaNor
                                     if (!File.Exists(previewPath))
                                     {
                                         StreamWriter streamWriter = new StreamWriter(previewPath);
-                                        string emptyHtml = "<!DOCTYPE html><html><body></body></html>";
-                                        streamWriter.WriteLine(emptyHtml);
+                                        streamWriter.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                         streamWriter.Close();
                                     }
-                                    string previewFile = MainFormCustom.m_TempDirectory + "\\Preview.html";
-                                    FileInfo fInfo = new FileInfo(previewFile);
+                                    FileInfo fInfo = new FileInfo(previewPath);
                                     this.wB.Invoke(new Action(delegate ()
                                     {
                                         this.wB.Url = new Uri("file:///" + fInfo.FullName);
@@ -351,12 +333,10 @@ namespace BelsaNor
                                 if (!File.Exists(previewPath))
                                 {
                                     StreamWriter streamWriter = new StreamWriter(previewPath);
-                                    string emptyHtml = "<!DOCTYPE html><html><body></body></html>";
-                                    streamWriter.WriteLine(emptyHtml);
+                                    streamWriter.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                     streamWriter.Close();
                                 }
-                                string previewFile = MainFormCustom.m_TempDirectory + "\\Preview.html";
-                                FileInfo fInfo = new FileInfo(previewFile);
+                                FileInfo fInfo = new FileInfo(previewPath);
                                 this.wB.Invoke(new Action(delegate ()
                                 {
                                     this.wB.Url = new Uri("file:///" + fInfo.FullName);
@@ -394,12 +374,10 @@ namespace BelsaNor
                                 if (!File.Exists(previewPath))
                                 {
                                     StreamWriter streamWriter = new StreamWriter(previewPath);
-                                    string emptyHtml = "<!DOCTYPE html><html><body></body></html>";
-                                    streamWriter.WriteLine(emptyHtml);
+                                    streamWriter.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                     streamWriter.Close();
                                 }
-                                string previewFile = MainFormCustom.m_TempDirectory + "\\Preview.html";
-                                FileInfo fInfo = new FileInfo(previewFile);
+                                FileInfo fInfo = new FileInfo(previewPath);
                                 this.wB.Invoke(new Action(delegate ()
                                 {
                                     this.wB.Url = new Uri("file:///" + fInfo.FullName);
@@ -435,12 +413,10 @@ namespace BelsaNor
                                 if (!File.Exists(previewPath))
                                 {
                                     StreamWriter streamWriter = new StreamWriter(previewPath);
-                                    string emptyHtml = "<!DOCTYPE html><html><body></body></html>";
-                                    streamWriter.WriteLine(emptyHtml);
+                                    streamWriter.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                     streamWriter.Close();
                                 }
-                                string previewFile = MainFormCustom.m_TempDirectory + "\\Preview.html";
-                                FileInfo fInfo = new FileInfo(previewFile);
+                                FileInfo fInfo = new FileInfo(previewPath);
                                 this.wB.Invoke(new Action(delegate ()
                                 {
                                     this.wB.Url = new Uri("file:///" + fInfo.FullName);
@@ -476,12 +452,10 @@ namespace BelsaNor
                                 if (!File.Exists(previewPath))
                                 {
                                     StreamWriter streamWriter = new StreamWriter(previewPath);
-                                    string emptyHtml = "<!DOCTYPE html><html><body></body></html>";
-                                    streamWriter.WriteLine(emptyHtml);
+                                    streamWriter.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                     streamWriter.Close();
                                 }
-                                string previewFile = MainFormCustom.m_TempDirectory + "\\Preview.html";
-                                FileInfo fInfo = new FileInfo(previewFile);
+                                FileInfo fInfo = new FileInfo(previewPath);
                                 this.wB.Invoke(new Action(delegate ()
                                 {
                                     this.wB.Url = new Uri("file:///" + fInfo.FullName);
@@ -519,12 +493,10 @@ namespace BelsaNor
                                 if (!File.Exists(previewPath))
                                 {
                                     StreamWriter streamWriter = new StreamWriter(previewPath);
-                                    string emptyHtml = "<!DOCTYPE html><html><body></body></html>";
-                                    streamWriter.WriteLine(emptyHtml);
+                                    streamWriter.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                     streamWriter.Close();
                                 }
-                                string previewFile = MainFormCustom.m_TempDirectory + "\\Preview.html";
-                                FileInfo fInfo = new FileInfo(previewFile);
+                                FileInfo fInfo = new FileInfo(previewPath);
                                 this.wB.Invoke(new Action(delegate ()
                                 {
                                     this.wB.Url = new Uri("file:///" + fInfo.FullName);
@@ -562,12 +534,10 @@ namespace BelsaNor
                                 if (!File.Exists(previewPath))
                                 {
                                     StreamWriter streamWriter = new StreamWriter(previewPath);
-                                    string emptyHtml = "<!DOCTYPE html><html><body></body></html>";
-                                    streamWriter.WriteLine(emptyHtml);
+                                    streamWriter.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                     streamWriter.Close();
                                 }
-                                string previewFile = MainFormCustom.m_TempDirectory + "\\Preview.html";
-                                FileInfo fInfo = new FileInfo(previewFile);
+                                FileInfo fInfo = new FileInfo(previewPath);
                                 this.wB.Invoke(new Action(delegate ()
                                 {
                                     this.wB.Url = new Uri("file:///" + fInfo.FullName);
@@ -604,12 +574,10 @@ namespace BelsaNor
                                 if (!File.Exists(previewPath))
                                 {
                                     StreamWriter streamWriter = new StreamWriter(previewPath);
-                                    string emptyHtml = "<!DOCTYPE html><html><body></body></html>";
-                                    streamWriter.WriteLine(emptyHtml);
+                                    streamWriter.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                     streamWriter.Close();
                                 }
-                                string previewFile = MainFormCustom.m_TempDirectory + "\\Preview.html";
-                                FileInfo fInfo = new FileInfo(previewFile);
+                                FileInfo fInfo = new FileInfo(previewPath);
                                 this.wB.Invoke(new Action(delegate ()
                                 {
                                     this.wB.Url = new Uri("file:///" + fInfo.FullName);
@@ -661,15 +629,7 @@ namespace BelsaNor
                     // Any failure during removal is logged with its time and stack trace and then
                     // shown to the user. Errors from logging or from the message box are
                     // swallowed.
-                    this.WriteLog(string.Concat(new string[]
-                    {
-                        DateTime.Now.ToString(),
-                        "___",
-                        ex.Message,
-                        "\n",
-                        ex.StackTrace,
-                        "\n______________________________________\n\n\n"
-                    }));
+                    this.WriteLog(DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n______________________________________\n\n\n");
                     MessageBox.Show(this, ex.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
                 catch (Exception)
@@ -696,9 +656,8 @@ namespace BelsaNor
         public int funToGetRootCount()
         {
             int count = 0;
-            foreach (object obj in this.treeView1.Nodes)
+            foreach (TreeNode treeNode in this.treeView1.Nodes)
             {
-                TreeNode treeNode = (TreeNode)obj;
                 if (treeNode.Level == 0)
                 {
                     count++;
@@ -839,10 +798,6 @@ namespace BelsaNor
                     MainFormCustom.m_ListRoot.AddRange(checkedExportSizeRoots);
                     MainFormCustom.m_ListRoot.AddRange(checkedExportMboxRoots);
                     // m_PS is disposed before the extraction dialog opens.
-                    if (this.m_PS != null)
-                    {
-                        this.m_PS.Dispose();
-                    }
                     if (this.m_PS != null)
                     {
                         this.m_PS.Dispose();

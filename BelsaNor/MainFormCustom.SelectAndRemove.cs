@@ -42,18 +42,17 @@ namespace BelsaNor
                                     {
                                         // Every root's Tag must be a FolderIdGetSet, or this cast
                                         // throws and the outer catch shows the error.
-                                        FolderIdGetSet p1FSI = (FolderIdGetSet)rootNode.Tag;
+                                        FolderIdGetSet rootTag = (FolderIdGetSet)rootNode.Tag;
                                         // Only checked level-0 nodes are removed. Removing a root
                                         // also drops all of its child folders.
                                         if (rootNode.Level == 0 && rootNode.Checked == true)
                                         {
-                                            FolderIdGetSet p2FSI = (FolderIdGetSet)rootNode.Tag;
-                                            if (p1FSI.Type == "OST/PST")
+                                            if (rootTag.Type == "OST/PST")
                                             {
                                                 // The preview is blanked only when the file being
                                                 // removed is the one now shown. Otherwise the
                                                 // current view stays as it is.
-                                                if (m_ViewFile == p1FSI.Path)
+                                                if (m_ViewFile == rootTag.Path)
                                                 {
                                                     // The old preview page is deleted and a blank HTML
                                                     // page written in its place, so the browser control
@@ -63,15 +62,13 @@ namespace BelsaNor
                                                         File.Delete(m_TempDirectory + "\\Preview.html");
                                                     }
                                                     string filename = m_TempDirectory + "\\Preview.html";
-                                                    if (!System.IO.File.Exists(filename))
+                                                    if (!File.Exists(filename))
                                                     {
                                                         StreamWriter sw = new StreamWriter(filename);
-                                                        string value = "<!DOCTYPE html><html><body></body></html>";
-                                                        sw.WriteLine(value);
+                                                        sw.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                                         sw.Close();
                                                     }
-                                                    string path = m_TempDirectory + "\\Preview.html";
-                                                    FileInfo fInfo = new FileInfo(path);
+                                                    FileInfo fInfo = new FileInfo(filename);
                                                     // The browser calls go through Invoke so they run on
                                                     // the control's own thread. Navigation is set before
                                                     // Refresh and Show so the blank page is what gets
@@ -100,7 +97,7 @@ namespace BelsaNor
                                                 //Remove all sub nodes - PST
                                                 treeView1.Nodes.Remove(rootNode);
                                             }
-                                            else if (p1FSI.Type == "Outlook")
+                                            else if (rootTag.Type == "Outlook")
                                             {
                                                 // Outlook-profile sources are matched by view type
                                                 // alone. Any Outlook view is cleared when an Outlook
@@ -112,15 +109,13 @@ namespace BelsaNor
                                                         File.Delete(m_TempDirectory + "\\Preview.html");
                                                     }
                                                     string filename = m_TempDirectory + "\\Preview.html";
-                                                    if (!System.IO.File.Exists(filename))
+                                                    if (!File.Exists(filename))
                                                     {
                                                         StreamWriter sw = new StreamWriter(filename);
-                                                        string value = "<!DOCTYPE html><html><body></body></html>";
-                                                        sw.WriteLine(value);
+                                                        sw.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                                         sw.Close();
                                                     }
-                                                    string path = m_TempDirectory + "\\Preview.html";
-                                                    FileInfo fInfo = new FileInfo(path);
+                                                    FileInfo fInfo = new FileInfo(filename);
                                                     wB.Invoke(new Action(() =>
                                                     {
                                                         wB.Url = new Uri("file:///" + fInfo.FullName);
@@ -172,29 +167,27 @@ namespace BelsaNor
                                                     }
                                                 }
                                             }
-                                            else if (p1FSI.Type == "MBOX File" || p1FSI.Type == "MBOX Root Folder File")
+                                            else if (rootTag.Type == "MBOX File" || rootTag.Type == "MBOX Root Folder File")
                                             {
                                                 if(m_ViewType == "MBOX File" || m_ViewType == "MBOX Root Folder File")
                                                 {
                                                     // MBOX file sources are matched to the current view
                                                     // by store id, while folder-based sources below use
                                                     // the root id.
-                                                    if(p2FSI.StoreId == m_ViewStoreID)
+                                                    if(rootTag.StoreId == m_ViewStoreID)
                                                     {
                                                         if (File.Exists(m_TempDirectory + "\\Preview.html"))
                                                         {
                                                             File.Delete(m_TempDirectory + "\\Preview.html");
                                                         }
                                                         string filename = m_TempDirectory + "\\Preview.html";
-                                                        if (!System.IO.File.Exists(filename))
+                                                        if (!File.Exists(filename))
                                                         {
                                                             StreamWriter sw = new StreamWriter(filename);
-                                                            string value = "<!DOCTYPE html><html><body></body></html>";
-                                                            sw.WriteLine(value);
+                                                            sw.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                                             sw.Close();
                                                         }
-                                                        string path = m_TempDirectory + "\\Preview.html";
-                                                        FileInfo fInfo = new FileInfo(path);
+                                                        FileInfo fInfo = new FileInfo(filename);
                                                         wB.Invoke(new Action(() =>
                                                         {
                                                             wB.Url = new Uri("file:///" + fInfo.FullName);
@@ -217,28 +210,26 @@ namespace BelsaNor
                                                 //Remove all sub nodes - MBOX FILE                                            
                                                 treeView1.Nodes.Remove(rootNode);
                                             }
-                                            else if (p1FSI.Type == "MBOX Folder" || p1FSI.Type == "MBOX Root Folder")
+                                            else if (rootTag.Type == "MBOX Folder" || rootTag.Type == "MBOX Root Folder")
                                             {
                                                 if(m_ViewType == "MBOX Folder" || m_ViewType == "MBOX Root Folder")
                                                 {
                                                     // MBOX folder sources are matched by root id,
                                                     // because one root can cover many files.
-                                                    if(p2FSI.RootID == m_ViewRootID)
+                                                    if(rootTag.RootID == m_ViewRootID)
                                                     {
                                                         if (File.Exists(m_TempDirectory + "\\Preview.html"))
                                                         {
                                                             File.Delete(m_TempDirectory + "\\Preview.html");
                                                         }
                                                         string filename = m_TempDirectory + "\\Preview.html";
-                                                        if (!System.IO.File.Exists(filename))
+                                                        if (!File.Exists(filename))
                                                         {
                                                             StreamWriter sw = new StreamWriter(filename);
-                                                            string value = "<!DOCTYPE html><html><body></body></html>";
-                                                            sw.WriteLine(value);
+                                                            sw.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                                             sw.Close();
                                                         }
-                                                        string path = m_TempDirectory + "\\Preview.html";
-                                                        FileInfo fInfo = new FileInfo(path);
+                                                        FileInfo fInfo = new FileInfo(filename);
                                                         wB.Invoke(new Action(() =>
                                                         {
                                                             wB.Url = new Uri("file:///" + fInfo.FullName);
@@ -261,27 +252,25 @@ namespace BelsaNor
                                                 //Remove all sub nodes - MBOX Folder
                                                 treeView1.Nodes.Remove(rootNode);
                                             }
-                                            else if (p1FSI.Type == "EML Folder")
+                                            else if (rootTag.Type == "EML Folder")
                                             {
                                                 // The view type must also match, so a folder with
                                                 // the same root id but a different format leaves the
                                                 // preview alone.
-                                                if(m_ViewType == "EML Folder" && p2FSI.RootID == m_ViewRootID)
+                                                if(m_ViewType == "EML Folder" && rootTag.RootID == m_ViewRootID)
                                                 {
                                                     if (File.Exists(m_TempDirectory + "\\Preview.html"))
                                                     {
                                                         File.Delete(m_TempDirectory + "\\Preview.html");
                                                     }
                                                     string filename = m_TempDirectory + "\\Preview.html";
-                                                    if (!System.IO.File.Exists(filename))
+                                                    if (!File.Exists(filename))
                                                     {
                                                         StreamWriter sw = new StreamWriter(filename);
-                                                        string value = "<!DOCTYPE html><html><body></body></html>";
-                                                        sw.WriteLine(value);
+                                                        sw.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                                         sw.Close();
                                                     }
-                                                    string path = m_TempDirectory + "\\Preview.html";
-                                                    FileInfo fInfo = new FileInfo(path);
+                                                    FileInfo fInfo = new FileInfo(filename);
                                                     wB.Invoke(new Action(() =>
                                                     {
                                                         wB.Url = new Uri("file:///" + fInfo.FullName);
@@ -303,24 +292,22 @@ namespace BelsaNor
                                                 //remove node - EML folder
                                                 treeView1.Nodes.Remove(rootNode);
                                             }
-                                            else if (p1FSI.Type == "MSG Folder")
+                                            else if (rootTag.Type == "MSG Folder")
                                             {
-                                                if(m_ViewType == "MSG Folder" && p2FSI.RootID == m_ViewRootID)
+                                                if(m_ViewType == "MSG Folder" && rootTag.RootID == m_ViewRootID)
                                                 {
                                                     if (File.Exists(m_TempDirectory + "\\Preview.html"))
                                                     {
                                                         File.Delete(m_TempDirectory + "\\Preview.html");
                                                     }
                                                     string filename = m_TempDirectory + "\\Preview.html";
-                                                    if (!System.IO.File.Exists(filename))
+                                                    if (!File.Exists(filename))
                                                     {
                                                         StreamWriter sw = new StreamWriter(filename);
-                                                        string value = "<!DOCTYPE html><html><body></body></html>";
-                                                        sw.WriteLine(value);
+                                                        sw.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                                         sw.Close();
                                                     }
-                                                    string path = m_TempDirectory + "\\Preview.html";
-                                                    FileInfo fInfo = new FileInfo(path);
+                                                    FileInfo fInfo = new FileInfo(filename);
                                                     wB.Invoke(new Action(() =>
                                                     {
                                                         wB.Url = new Uri("file:///" + fInfo.FullName);
@@ -342,24 +329,22 @@ namespace BelsaNor
                                                 //remove node - MSG folder
                                                 treeView1.Nodes.Remove(rootNode);
                                             }
-                                            else if (p1FSI.Type == "EMLX Folder")
+                                            else if (rootTag.Type == "EMLX Folder")
                                             {
-                                                if(m_ViewType == "EMLX Folder" && p2FSI.RootID == m_ViewRootID)
+                                                if(m_ViewType == "EMLX Folder" && rootTag.RootID == m_ViewRootID)
                                                 {
                                                     if (File.Exists(m_TempDirectory + "\\Preview.html"))
                                                     {
                                                         File.Delete(m_TempDirectory + "\\Preview.html");
                                                     }
                                                     string filename = m_TempDirectory + "\\Preview.html";
-                                                    if (!System.IO.File.Exists(filename))
+                                                    if (!File.Exists(filename))
                                                     {
                                                         StreamWriter sw = new StreamWriter(filename);
-                                                        string value = "<!DOCTYPE html><html><body></body></html>";
-                                                        sw.WriteLine(value);
+                                                        sw.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                                         sw.Close();
                                                     }
-                                                    string path = m_TempDirectory + "\\Preview.html";
-                                                    FileInfo fInfo = new FileInfo(path);
+                                                    FileInfo fInfo = new FileInfo(filename);
                                                     wB.Invoke(new Action(() =>
                                                     {
                                                         wB.Url = new Uri("file:///" + fInfo.FullName);
@@ -381,27 +366,25 @@ namespace BelsaNor
                                                 //remove node - EMLX folder
                                                 treeView1.Nodes.Remove(rootNode);
                                             }
-                                            else if(p1FSI.Type == "EML File")
+                                            else if(rootTag.Type == "EML File")
                                             {
                                                 // A single EML file is shown under the "EML Folder
                                                 // Search" view type, so that is the type it is
                                                 // compared with.
-                                                if(m_ViewType == "EML Folder Search" && p2FSI.RootID == m_ViewRootID)
+                                                if(m_ViewType == "EML Folder Search" && rootTag.RootID == m_ViewRootID)
                                                 {
                                                     if (File.Exists(m_TempDirectory + "\\Preview.html"))
                                                     {
                                                         File.Delete(m_TempDirectory + "\\Preview.html");
                                                     }
                                                     string filename = m_TempDirectory + "\\Preview.html";
-                                                    if (!System.IO.File.Exists(filename))
+                                                    if (!File.Exists(filename))
                                                     {
                                                         StreamWriter sw = new StreamWriter(filename);
-                                                        string value = "<!DOCTYPE html><html><body></body></html>";
-                                                        sw.WriteLine(value);
+                                                        sw.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                                         sw.Close();
                                                     }
-                                                    string path = m_TempDirectory + "\\Preview.html";
-                                                    FileInfo fInfo = new FileInfo(path);
+                                                    FileInfo fInfo = new FileInfo(filename);
                                                     wB.Invoke(new Action(() =>
                                                     {
                                                         wB.Url = new Uri("file:///" + fInfo.FullName);
@@ -422,26 +405,24 @@ namespace BelsaNor
                                                 }
                                                 treeView1.Nodes.Remove(rootNode);
                                             }
-                                            else if(p1FSI.Type == "EMLX File")
+                                            else if(rootTag.Type == "EMLX File")
                                             {
                                                 // A single EMLX file is compared with the "EMLX
                                                 // Folder Search" view type.
-                                                if(m_ViewType == "EMLX Folder Search" && p2FSI.RootID == m_ViewRootID)
+                                                if(m_ViewType == "EMLX Folder Search" && rootTag.RootID == m_ViewRootID)
                                                 {
                                                     if (File.Exists(m_TempDirectory + "\\Preview.html"))
                                                     {
                                                         File.Delete(m_TempDirectory + "\\Preview.html");
                                                     }
                                                     string filename = m_TempDirectory + "\\Preview.html";
-                                                    if (!System.IO.File.Exists(filename))
+                                                    if (!File.Exists(filename))
                                                     {
                                                         StreamWriter sw = new StreamWriter(filename);
-                                                        string value = "<!DOCTYPE html><html><body></body></html>";
-                                                        sw.WriteLine(value);
+                                                        sw.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                                         sw.Close();
                                                     }
-                                                    string path = m_TempDirectory + "\\Preview.html";
-                                                    FileInfo fInfo = new FileInfo(path);
+                                                    FileInfo fInfo = new FileInfo(filename);
                                                     wB.Invoke(new Action(() =>
                                                     {
                                                         wB.Url = new Uri("file:///" + fInfo.FullName);
@@ -462,26 +443,24 @@ namespace BelsaNor
                                                 }
                                                 treeView1.Nodes.Remove(rootNode);
                                             }
-                                            else if(p1FSI.Type == "MSG File")
+                                            else if(rootTag.Type == "MSG File")
                                             {
                                                 // A single MSG file is compared with the "MSG Folder
                                                 // Search" view type.
-                                                if(m_ViewType == "MSG Folder Search" && p2FSI.RootID == m_ViewRootID)
+                                                if(m_ViewType == "MSG Folder Search" && rootTag.RootID == m_ViewRootID)
                                                 {
                                                     if (File.Exists(m_TempDirectory + "\\Preview.html"))
                                                     {
                                                         File.Delete(m_TempDirectory + "\\Preview.html");
                                                     }
                                                     string filename = m_TempDirectory + "\\Preview.html";
-                                                    if (!System.IO.File.Exists(filename))
+                                                    if (!File.Exists(filename))
                                                     {
                                                         StreamWriter sw = new StreamWriter(filename);
-                                                        string value = "<!DOCTYPE html><html><body></body></html>";
-                                                        sw.WriteLine(value);
+                                                        sw.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                                         sw.Close();
                                                     }
-                                                    string path = m_TempDirectory + "\\Preview.html";
-                                                    FileInfo fInfo = new FileInfo(path);
+                                                    FileInfo fInfo = new FileInfo(filename);
                                                     wB.Invoke(new Action(() =>
                                                     {
                                                         wB.Url = new Uri("file:///" + fInfo.FullName);
@@ -520,15 +499,13 @@ namespace BelsaNor
                                     File.Delete(m_TempDirectory + "\\Preview.html");
                                 }
                                 string filename = m_TempDirectory + "\\Preview.html";
-                                if (!System.IO.File.Exists(filename))
+                                if (!File.Exists(filename))
                                 {
                                     StreamWriter sw = new StreamWriter(filename);
-                                    string value = "<!DOCTYPE html><html><body></body></html>";
-                                    sw.WriteLine(value);
+                                    sw.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                     sw.Close();
                                 }
-                                string path = m_TempDirectory + "\\Preview.html";
-                                FileInfo fInfo = new FileInfo(path);
+                                FileInfo fInfo = new FileInfo(filename);
                                 wB.Invoke(new Action(() =>
                                 {
                                     wB.Url = new Uri("file:///" + fInfo.FullName);
@@ -576,15 +553,13 @@ namespace BelsaNor
                                 File.Delete(m_TempDirectory + "\\Preview.html");
                             }
                             string filename = m_TempDirectory + "\\Preview.html";
-                            if (!System.IO.File.Exists(filename))
+                            if (!File.Exists(filename))
                             {
                                 StreamWriter sw = new StreamWriter(filename);
-                                string value = "<!DOCTYPE html><html><body></body></html>";
-                                sw.WriteLine(value);
+                                sw.WriteLine("<!DOCTYPE html><html><body></body></html>");
                                 sw.Close();
                             }
-                            string path = m_TempDirectory + "\\Preview.html";
-                            FileInfo fInfo = new FileInfo(path);
+                            FileInfo fInfo = new FileInfo(filename);
                             wB.Invoke(new Action(() =>
                             {
                                 wB.Url = new Uri("file:///" + fInfo.FullName);

@@ -46,8 +46,8 @@ namespace BelsaNor
         {
             try
             {
-                Aspose.Email.Mapi.MapiTask task = (Aspose.Email.Mapi.MapiTask)msg.ToMapiMessageItem();
-                string strTempPreview = m_TempDirectory + "\\Preview" + ".html";
+                MapiTask task = (MapiTask)msg.ToMapiMessageItem();
+                string strTempPreview = m_TempDirectory + "\\Preview.html";
                 // This guard is what makes the method depend on the caller's cleanup, because an
                 // existing file is kept as it is and never overwritten.
                 if (File.Exists(strTempPreview) == false)
@@ -61,7 +61,7 @@ namespace BelsaNor
                         // The subject is HTML-encoded so that angle brackets or ampersands in it
                         // cannot break the markup. The date fields below are inserted without
                         // encoding.
-                        string subject = "<span class='headerLineTitle'>Subject:</span>" + "<span class='headerLineText'>" + System.Net.WebUtility.HtmlEncode(task.Subject) + "" + "</span>"
+                        string subject = "<span class='headerLineTitle'>Subject:</span>" + "<span class='headerLineText'>" + System.Net.WebUtility.HtmlEncode(task.Subject) + "</span>"
                             + "<br/>";
                         tw.WriteLine(subject);
                     }
@@ -101,7 +101,7 @@ namespace BelsaNor
                     // Start Date line is always written, even for an unset date.
                     if (task.StartDate.ToLongDateString() != null)
                     {
-                        string startdate = "<span class='headerLineTitle'>Start Date:</span>" + "<span class='headerLineText'>" + task.StartDate.ToLongDateString() + "" + "</span>"
+                        string startdate = "<span class='headerLineTitle'>Start Date:</span>" + "<span class='headerLineText'>" + task.StartDate.ToLongDateString() + "</span>"
                             + "<br/>";
                         tw.WriteLine(startdate);
                     }
@@ -109,7 +109,7 @@ namespace BelsaNor
                     // always written.
                     if (task.DueDate.ToLongDateString() != null)
                     {
-                        string enddate = "<span class='headerLineTitle'>End Date:</span>" + "<span class='headerLineText'>" + task.DueDate.ToLongDateString() + "" + "</span>"
+                        string enddate = "<span class='headerLineTitle'>End Date:</span>" + "<span class='headerLineText'>" + task.DueDate.ToLongDateString() + "</span>"
                             + "<br/>";
                         tw.WriteLine(enddate);
                     }
@@ -166,8 +166,8 @@ namespace BelsaNor
 
                 if (row != null)
                 {
-                    var strTempPreview = Path.Combine(m_TempDirectory, "Preview" + ".html");
-                    var strTempPreviewFolder = Path.Combine(m_TempDirectory, "Preview" + "_files");
+                    var strTempPreview = Path.Combine(m_TempDirectory, "Preview.html");
+                    var strTempPreviewFolder = Path.Combine(m_TempDirectory, "Preview_files");
                     // Both the preview page and its companion "_files" folder are removed so that
                     // no resource from the previous item is mixed into the new preview.
                     if (File.Exists(strTempPreview))
@@ -206,8 +206,8 @@ namespace BelsaNor
 
                             // This repeats the cleanup above, so the target path is also empty
                             // right after logon.
-                            var strTempPreview1 = Path.Combine(m_TempDirectory, "Preview" + ".html");
-                            var strTempPreviewFolder1 = Path.Combine(m_TempDirectory, "Preview" + "_files");
+                            var strTempPreview1 = Path.Combine(m_TempDirectory, "Preview.html");
+                            var strTempPreviewFolder1 = Path.Combine(m_TempDirectory, "Preview_files");
                             if (File.Exists(strTempPreview1))
                             {
                                 File.Delete(strTempPreview1);
@@ -356,7 +356,7 @@ namespace BelsaNor
                         try
                         {
 
-                            strTempPreview = Path.Combine(m_TempDirectory, "Preview" + ".html");
+                            strTempPreview = Path.Combine(m_TempDirectory, "Preview.html");
                             if (File.Exists(strTempPreview))
                             {
                                 File.Delete(strTempPreview);
@@ -366,7 +366,7 @@ namespace BelsaNor
                             // cleared so that the catch knows whether something is left to
                             // dispose.
                             m_PS = PersonalStorage.FromFile(m_ViewFile, false);
-                            Aspose.Email.Mapi.MapiMessage message = m_PS.ExtractMessage((string)row.Tag);
+                            MapiMessage message = m_PS.ExtractMessage((string)row.Tag);
 
                             // Unlike the Outlook branch, these are exact and case-sensitive
                             // comparisons. Subclasses such as "IPM.Note.X" fall through to the
@@ -408,7 +408,7 @@ namespace BelsaNor
                                                 saveOptions.HtmlFormatOptions = HtmlFormatOptions.WriteHeader;
                                                 saveOptions.ResourceRenderingMode = ResourceRenderingMode.SaveToFile;
 
-                                                message.Save(m_TempDirectory + "\\Preview" + ".html", saveOptions);
+                                                message.Save(m_TempDirectory + "\\Preview.html", saveOptions);
                                             }
                                         }
                                     }
@@ -416,7 +416,7 @@ namespace BelsaNor
                             }
                             // Every branch is expected to leave its output at this same path,
                             // because it is the only file loaded into the browser.
-                            var strTempPreview1 = Path.Combine(m_TempDirectory, "Preview" + ".html");
+                            var strTempPreview1 = Path.Combine(m_TempDirectory, "Preview.html");
                             wB.Invoke((Action)(() => wB.Url = new Uri(@"file:///" + strTempPreview1)));
                             wB.Invoke((Action)(() => wB.Refresh()));
                             wB.Invoke((Action)(() => wB.Show()));
@@ -495,7 +495,7 @@ namespace BelsaNor
                                 // 2350 to 2000.
                                 m_ViewLast -= m_LastAddition;
                                 m_LastAddition = 1000;
-                                labelCountShow.Invoke((Action)(() => labelCountShow.Text = (1).ToString() + " to " + m_ViewLast.ToString() + " items of " + iCount.ToString()));
+                                labelCountShow.Invoke((Action)(() => labelCountShow.Text = "1 to " + m_ViewLast.ToString() + " items of " + iCount.ToString()));
                             }
                             else
                             {
@@ -551,7 +551,6 @@ namespace BelsaNor
                                     m_NS.Logoff();
                                 }
                                 WriteLog(DateTime.Now.ToString() + "___" + ex.Message + "\n" + ex.StackTrace + "\n______________________________________\n\n\n");
-                                var data = ex.Message;
                                 TopMostMessageBox.Show(ex.Message, "OST to PST Pro", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             }
                             catch (System.Exception ex1)
@@ -605,7 +604,7 @@ namespace BelsaNor
                                         m_ViewInitial = 0;
                                         m_ViewLast -= m_LastAddition;
                                         m_LastAddition = 1000;
-                                        labelCountShow.Invoke((Action)(() => labelCountShow.Text = (1).ToString() + " to " + m_ViewLast.ToString() + " items of " + iCount.ToString()));
+                                        labelCountShow.Invoke((Action)(() => labelCountShow.Text = "1 to " + m_ViewLast.ToString() + " items of " + iCount.ToString()));
                                     }
                                     else
                                     {
@@ -668,7 +667,7 @@ namespace BelsaNor
                                 // each later segment as a subfolder of the previous one. If a
                                 // segment is not found, the lookup ends up null, and the
                                 // MessageCount call below fails into the catch.
-                                string[] folders = (combined.Substring(0, combined.Length)).Split('\\');
+                                string[] folders = combined.Split('\\');
                                 foreach (var subFolder in folders)
                                 {
                                     if (folder == null)
@@ -693,7 +692,7 @@ namespace BelsaNor
                                     m_ViewInitial = 0;
                                     m_ViewLast -= m_LastAddition;
                                     m_LastAddition = 1000;
-                                    labelCountShow.Invoke((Action)(() => labelCountShow.Text = (1).ToString() + " to " + m_ViewLast.ToString() + " items of " + iCount.ToString()));
+                                    labelCountShow.Invoke((Action)(() => labelCountShow.Text = "1 to " + m_ViewLast.ToString() + " items of " + iCount.ToString()));
                                 }
                                 else
                                 {
@@ -1177,7 +1176,7 @@ namespace BelsaNor
         /// </summary>
         private void writePreview(string body, params string[] fields)
         {
-            using (TextWriter tw = new StreamWriter(m_TempDirectory + "\\Preview" + ".html"))
+            using (TextWriter tw = new StreamWriter(m_TempDirectory + "\\Preview.html"))
             {
                 tw.WriteLine(m_PreviewHead);
                 for (int i = 0; i + 1 < fields.Length; i += 2)
